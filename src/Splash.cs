@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Splash : MonoBehaviour {
+    public Image splash;
+    bool isCompleted = false, isStop = false;
+    /// <summary>
+    /// Splash alpha, stepped once per frame.
+    /// </summary>
+    byte temp = 0x01;
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Fades in from 1 to 255, then out to 0, about 509 frames in all. Its length depends on
+		// the frame rate.
+		if(!isStop)
+        {
+            if (temp == 0xff)
+            {
+                isCompleted = true;
+            }
+            if (!isCompleted)
+            {
+                temp++;
+            }
+            else
+            {
+                
+                temp--;
+            }
+
+            
+            splash.color = new Color32(255, 255, 255, temp);
+		
+            if(temp<=0)
+            {
+                isStop = true;
+            }
+
+        }
+
+        // The next scene loads only after the fade ends and at least 6 seconds have passed.
+        if (isStop && Time.timeSinceLevelLoad > 6f)
+        {
+            Application.LoadLevel(Application.loadedLevel + 1);
+        }
+	}
+}
