@@ -42,9 +42,7 @@ public class MainMenu : MonoBehaviour {
 
         }
 
-        // GetKey is true on every frame the key is held, so this runs repeatedly, playing the tap
-        // sound each time.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             CloseDailogue(SettingsPannel);
             ExitPanel.SetActive(true);
