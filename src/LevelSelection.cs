@@ -32,7 +32,7 @@ public class LevelSelection : MonoBehaviour
         LevelNumber = lvlNum;
         AdManager.instence.CallAds();
         Loading.SetActive(true);
-        AdManager.instence.FireBaceEvent("Level-Play", "Lenel-Number", lvlNum);
+        AdManager.instence.FireBaceEvent("Level-Play", "Level-Number", lvlNum);
         // Loads the next scene in build order; static LevelNumber carries the choice across.
         Application.LoadLevel(Application.loadedLevel+1);
     }
