@@ -577,7 +577,7 @@ public class Player : MonoBehaviour
         }
         else
         {
-            Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Games+Studios");
+            Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Games+Studio");
         }
     }
     public void MoreGames()
