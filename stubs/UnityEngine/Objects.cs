@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine, which is not rebuilt: objects, components, the transform
 // hierarchy and the behaviours' messages, with only the members the game's scripts and the example call.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,8 +50,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (var behaviour in GetComponents<MonoBehaviour>())
-                behaviour.Call(methodName, value);
+            if (GetComponents<MonoBehaviour>().Count(b => b.Call(methodName, value)) == 0)
+                throw new MissingMethodException($"SendMessage {methodName} has no receiver on {name}");
         }
     }
 
@@ -90,10 +91,11 @@ namespace UnityEngine
         internal readonly List<(float due, IEnumerator routine)> waits = new();
 
         /// <summary>Calls the method, public or private, with the value where it takes one.</summary>
-        internal void Call(string methodName, object value = null)
+        internal bool Call(string methodName, object value = null)
         {
             var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             method?.Invoke(this, method.GetParameters().Length == 1 ? new[] { value } : null);
+            return method != null;
         }
 
         public void Invoke(string methodName, float time) => waits.Add((Engine.clock + time, Once(methodName)));
