@@ -59,7 +59,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
