@@ -16,11 +16,13 @@ public class MainMenu : MonoBehaviour {
         // Level scenes can leave timeScale at 0 (pause, fail, complete), so it is reset here.
         Time.timeScale = 1;
 
+        // The stored volumes, if any, go back on the sliders before the keys are written below.
+        MusicSlider.value = PlayerPrefs.GetFloat("Music", MusicSlider.value);
+        SoundSlider.value = PlayerPrefs.GetFloat("Sound", SoundSlider.value);
         PlayerPrefs.SetInt("Sounds", 1);
         PlayerPrefs.SetInt("Music", 1);
 
-        // The slider values from the scene are saved as the stored Music and Sound volumes every
-        // time the menu opens.
+        // The slider values are saved as the stored Music and Sound volumes every time the menu opens.
         PlayerPrefs.SetFloat("Music", MusicSlider.value);
         PlayerPrefs.SetFloat("Sound", SoundSlider.value);
 

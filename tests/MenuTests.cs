@@ -45,6 +45,12 @@ public class MenuTests : GameTest
         Run("wait 0.05");
         Assert.False(menu.SettingsPannel.activeSelf);
         Assert.Equal((0.25f, 0.25f), (menu.BGMusic.volume, PlayerPrefs.GetFloat("Music")));
+
+        Engine.Load(1);
+        Run("wait 0.05");
+        menu = Get<MainMenu>("MainMenu");
+        Assert.Equal((0.25f, 0.5f), (menu.MusicSlider.value, menu.buttontap.volume));
+        Assert.Equal((0.25f, 0.5f), (PlayerPrefs.GetFloat("Music"), PlayerPrefs.GetFloat("Sound")));
     }
 
     [Fact]

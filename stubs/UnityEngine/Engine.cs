@@ -106,7 +106,7 @@ namespace UnityEngine
     {
         public static readonly SortedDictionary<string, object> saved = new();
         public static int GetInt(string key) => saved.GetValueOrDefault(key) is int value ? value : 0;
-        public static float GetFloat(string key) => saved.GetValueOrDefault(key) is float value ? value : 0;
+        public static float GetFloat(string key, float defaultValue = 0) => saved.GetValueOrDefault(key) is float value ? value : defaultValue;
         public static void SetInt(string key, int value) => saved[key] = value;
         public static void SetFloat(string key, float value) => saved[key] = value;
         public static void DeleteAll() => saved.Clear();
