@@ -216,16 +216,13 @@ public class Player : MonoBehaviour
             // At 0.5 per second, holding the button fills the bar in about 2 seconds.
             FillImage.GetComponent<Image>().fillAmount += 0.5f  * Time.deltaTime;
             // In chapter 2 the horn plays only while the button is held during the first task, and
-            // it pauses on release.
+            // it pauses on release. A paused source reports not playing, so it is unpaused first.
             if(levelNum == 2 && levelTasksCompleted==0)
             {
+                hornSound.UnPause();
                 if(!hornSound.isPlaying)
                 {
                     hornSound.Play();
-                }
-                else
-                {
-                    hornSound.UnPause();
                 }
             }
 

@@ -8,9 +8,11 @@ namespace UnityEngine
     {
         public float volume = 1;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = true;
+        bool paused;
+        public void Play() => (isPlaying, paused) = (true, false);
+        public void Pause() => (paused, isPlaying) = (paused || isPlaying, false);
+        /// <summary>Resumes only a paused source.</summary>
+        public void UnPause() => (isPlaying, paused) = (isPlaying || paused, false);
     }
 
     public class Animator : Component
