@@ -7,7 +7,7 @@ public class Splash : MonoBehaviour {
     /// <summary>
     /// Splash alpha, stepped once per frame.
     /// </summary>
-    byte temp = 0x01;
+    byte alpha = 0x01;
 	// Use this for initialization
 	void Start () {
 		
@@ -19,24 +19,24 @@ public class Splash : MonoBehaviour {
 		// the frame rate.
 		if(!isStop)
         {
-            if (temp == 0xff)
+            if (alpha == 0xff)
             {
                 isCompleted = true;
             }
             if (!isCompleted)
             {
-                temp++;
+                alpha++;
             }
             else
             {
                 
-                temp--;
+                alpha--;
             }
 
             
-            splash.color = new Color32(255, 255, 255, temp);
+            splash.color = new Color32(255, 255, 255, alpha);
 		
-            if(temp<=0)
+            if(alpha<=0)
             {
                 isStop = true;
             }
