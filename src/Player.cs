@@ -46,7 +46,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Seconds left. 75 is also the full-clock value in LateUpdate.
     /// </summary>
-    float TempTime = 75;
+    float timeLeft = 75;
     // Use this for initialization
     void Start()
     {
@@ -449,11 +449,11 @@ public class Player : MonoBehaviour
         Debug.Log(PlayerPrefs.GetInt("OpenLevels"));
         // Example: 65.4 s left shows "01:05" and fills the clock to 65.4/75 ≈ 0.87. The leading
         // "0" assumes fewer than 10 minutes.
-        if (TempTime > 0.2f)
+        if (timeLeft > 0.2f)
         {
-            int myint = (int)TempTime;
-            int minutes = myint / 60;
-            int seconds = myint % 60;
+            int wholeSeconds = (int)timeLeft;
+            int minutes = wholeSeconds / 60;
+            int seconds = wholeSeconds % 60;
 
             string time;
 
@@ -466,7 +466,7 @@ public class Player : MonoBehaviour
                 time = "0" + minutes + ":" + "0" + seconds;
             }
             TimeText.text = time;
-            ClockFill.fillAmount = TempTime / 75.0f;
+            ClockFill.fillAmount = timeLeft / 75.0f;
 
         }
         else
@@ -475,7 +475,7 @@ public class Player : MonoBehaviour
             // the ad and event fire once.
             LevelFail();
         }
-        TempTime -= Time.deltaTime;
+        timeLeft -= Time.deltaTime;
 
 
     }
